@@ -116,6 +116,7 @@ public class CarScript : MonoBehaviour {
 				// EngineRPM uses the front wheels and the selected GearRatio entry; GearRatio must
 				// not be empty.
 				EngineRPM = ((FrontLeftWheel.rpm + FrontRightWheel.rpm) / 2) * GearRatio[CurrentGear];
+				ShiftGears();
 				// Pitch rises with speed: at 20 units per second it is 1.1.
 				audio.pitch = 0.5f + (rigidbody.velocity.magnitude * 0.03f);
 

@@ -61,7 +61,16 @@ public class Communicator {
 		instance = null;
 	}
 	public void SaveDataToObject(){
-		
+		// A crashed run records nothing; failCount is raised by GameController.
+		if (isCrashed)
+			return;
+		saveGame.numberOfStars [level] = Mathf.Max (saveGame.numberOfStars [level], numberOfStars);
+		if (saveGame.completionTime [level] == 0 || completionTime < saveGame.completionTime [level])
+			saveGame.completionTime [level] = completionTime;
+		saveGame.levelStatus [level] = 1;
+		saveGame.totalNumberOfStars = 0;
+		foreach (int stars in saveGame.numberOfStars)
+			saveGame.totalNumberOfStars += stars;
 	}
 
 	public void SaveDataToFile(){

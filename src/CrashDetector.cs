@@ -23,11 +23,11 @@ public class CrashDetector : MonoBehaviour {
 		}
 
 		private void OnCollisionEnter(Collision other) {			
-				// Only Crasher-tagged hits count, at most one per second, but the timer starts
-				// only at the third crash.
+				// Only Crasher-tagged hits count, at most one per second.
 				if(other.collider.tag == "Crasher" && lastCrashTime + 1 < Time.timeSinceLevelLoad)
 				{
 						hitSoundSource.Play();
+						lastCrashTime = Time.timeSinceLevelLoad;
 						// The sound plays even when counting is off.
 						if(detectCrash)
 								stats.crashCount++;
@@ -35,7 +35,6 @@ public class CrashDetector : MonoBehaviour {
 						// not set it again.
 						if (stats.crashCount == 3) {
 								stats.isCrashed = true;
-								lastCrashTime = Time.timeSinceLevelLoad;
 						}
 				}
 		}

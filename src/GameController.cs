@@ -338,7 +338,6 @@ public class GameController : MonoBehaviour {
         missionEndTime.gameObject.SetActive(true);
         restartButton.gameObject.SetActive(true);
         mainMenuButton.gameObject.SetActive(true);
-        nextLevelButton.gameObject.SetActive(true);
     }
 
     public void GameEndButtonsTouchDetection()
@@ -480,9 +479,9 @@ public class GameController : MonoBehaviour {
 
     public void CalculateAndPrintTime()
     {
-        // Minutes are floored, but seconds are rounded, not padded. For example, 125.6s reads "2 :
-        // 6", and 59.6s reads "0 : 60".
-        timeElapsed.text = Mathf.FloorToInt(Time.timeSinceLevelLoad / 60.0f) + " : " + Mathf.Round(Time.timeSinceLevelLoad % 60);
+        // Minutes and seconds are floored, not padded. For example, 125.6s reads "2 : 5", and 59.6s
+        // reads "0 : 59".
+        timeElapsed.text = Mathf.FloorToInt(Time.timeSinceLevelLoad / 60.0f) + " : " + Mathf.FloorToInt(Time.timeSinceLevelLoad % 60);
     }
 
     public void GameEndGuiActive()

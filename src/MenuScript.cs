@@ -422,6 +422,13 @@ public class MenuScript : MonoBehaviour
 
 	public void RateStartPressed(int stars)
 	{
+		// 4 or 5 stars open the store page; every rating is thanked and not asked again.
+		if(stars >= 4)
+		{
+			OpenRateURL ();
+		}
+
+		ShowThanksWindows ();
 	}
 
 	public void ShowThanksWindows()
