@@ -127,6 +127,7 @@ public static class Scenes
 			// Checkpoints lead to the spot; the arrow points at the one that is shown.
 			CheckPoint first = Obj ("CheckPoint_1").AddComponent<CheckPoint> ();
 			first.tag = "direction";
+			first.transform.position = new Vector3 (0, 0, 10);
 			first.nextCheckPoint = Obj ("CheckPoint_2", null, false);
 			first.nextCheckPoint.tag = "direction";
 			first.nextCheckPoint.transform.position = new Vector3 (20, 0, 20);

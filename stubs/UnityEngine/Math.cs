@@ -127,6 +127,8 @@ namespace UnityEngine
 		public static Quaternion LookRotation (Vector3 forward)
 		{
 			float m = forward.magnitude;
+			if (m == 0)
+				return identity;
 			return Euler (new Vector3 ((float)(-Math.Asin (forward.y / m) * 180 / Math.PI), (float)(Math.Atan2 (forward.x, forward.z) * 180 / Math.PI), 0));
 		}
 
