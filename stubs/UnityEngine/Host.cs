@@ -98,7 +98,7 @@ namespace UnityEngine
 			touches = new Touch[0];
 			keysUp.Clear ();
 			axes.Clear ();
-			acceleration = Vector3.zero;
+			acceleration = new Vector3 ();
 			PlayerPrefs.values.Clear ();
 			log.Clear ();
 			quit = false;

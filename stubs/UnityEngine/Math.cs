@@ -29,7 +29,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
 		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
@@ -206,7 +205,6 @@ namespace UnityEngine
 		public static float Clamp (float value, float min, float max) { return Math.Min (Math.Max (value, min), max); }
 		public static int Max (int a, int b) { return Math.Max (a, b); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
-		public static float Round (float f) { return (float)Math.Round (f); }
 		public static int RoundToInt (float f) { return (int)Math.Round (f); }
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
