@@ -14,6 +14,9 @@ public static class Scenes
 		Host.AddScene ("MainMenu", MainMenu);
 		Host.AddScene ("Level1", () => Level (1, true));
 		Host.AddScene ("Level2", () => Level (2, false));
+		// Free roam drives the vehicle chosen in the menu: 0 the car on the HUD controls, 1 the CarScript car.
+		Host.AddScene ("FreeRoam", () => Level (0, PlayerPrefs.GetInt ("carid") == 0));
+		Host.AddScene ("FreeRoam_Desert", () => Level (0, PlayerPrefs.GetInt ("carid") == 0));
 	}
 
 	public static void BootStrap ()

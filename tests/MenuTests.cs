@@ -159,11 +159,12 @@ public class MenuTests : GameTest
 		menu.RightArrowPressed ();
 		menu.FreeModeSelected ();
 		Host.Run (2.6f);
-		Assert.Equal (1, PlayerPrefs.GetInt ("carid"));
-		Assert.Contains (Host.log, l => l.Contains ("'FreeRoam' couldn't be loaded"));
-		menu.FreeModeDesertSelected ();
+		Assert.Equal ("FreeRoam", Application.loadedLevelName);
+		Assert.NotNull (GameObject.FindGameObjectWithTag ("Player").GetComponent<CarScript> ());
+		Menu ().FreeModeDesertSelected ();
 		Host.Run (2.6f);
-		Assert.Contains (Host.log, l => l.Contains ("'FreeRoam_Desert' couldn't be loaded"));
+		Assert.Equal ("FreeRoam_Desert", Application.loadedLevelName);
+		Assert.Contains (Host.log, l => l.Contains ("Level Started : 0 Desert"));
 	}
 
 	[Fact]
