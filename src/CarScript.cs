@@ -166,7 +166,7 @@ public class CarScript : MonoBehaviour {
 								} else {
 										if (rigidbody.velocity.magnitude > 0.0) {
 												rigidbody.drag = 10000;
-												rigidbody.velocity = new Vector3 (rigidbody.velocity.x - 5.0f, rigidbody.velocity.y - 5.0f, rigidbody.velocity.z - 5.0f);
+												rigidbody.velocity = Vector3.MoveTowards (rigidbody.velocity, new Vector3 (0.0f, 0.0f, 0.0f), 5.0f);
 										} else 
 												rigidbody.velocity = new Vector3 (0.0f, 0.0f, 0.0f);
 										

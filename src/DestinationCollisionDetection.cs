@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class DestinationCollisionDetection : MonoBehaviour {
 	private Communicator stats;
+	// The car's colliders now inside this trigger.
+	private int carCollidersInside;
 	
 	// Use this for initialization
 	void Start () {
@@ -15,6 +17,8 @@ public class DestinationCollisionDetection : MonoBehaviour {
 
 	private void OnTriggerEnter(Collider other) {
 		Debug.Log (other.gameObject.name);
+		if (other.gameObject.name == "FrontCarCollider" || other.gameObject.name == "RearCarCollider")
+			carCollidersInside++;
 		// Which flag is set depends on this object's own name, FrontCollider or RearCollider.
 		if ((other.gameObject.name == "FrontCarCollider" || other.gameObject.name == "RearCarCollider") && gameObject.name == "FrontCollider") {
 			stats.isFrontTriggered = true;
@@ -28,9 +32,11 @@ public class DestinationCollisionDetection : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Any collider leaving clears the flag, not only the car's.
+	/// The flag clears when the last of the car's colliders has left.
 	/// </summary>
 	private void OnTriggerExit(Collider other) {
+		if (other.gameObject.name != "FrontCarCollider" && other.gameObject.name != "RearCarCollider" || --carCollidersInside > 0)
+			return;
 		if (gameObject.name == "FrontCollider" && stats.isFrontTriggered) {
 			stats.isFrontTriggered = false;
 			return;

@@ -808,7 +808,8 @@ public class GameController : MonoBehaviour {
         moveDown = true;
 
         yield return new WaitForSeconds(2.5f);
-        pauseMenu.SetActive(true);
+        if (pauseMenu != null)
+            pauseMenu.SetActive(true);
 
         if (id == 1)
         {

@@ -385,7 +385,9 @@ public class MenuScript : MonoBehaviour
 		
 		yield return new WaitForSeconds(2.5f);
 
-		pauseMenu.SetActive (true);
+		// The pause menu comes from the bootstrap scene and may be missing.
+		if(pauseMenu != null)
+			pauseMenu.SetActive (true);
 
 		LoadLevel ();
 	}
@@ -400,7 +402,8 @@ public class MenuScript : MonoBehaviour
 		
 		yield return new WaitForSeconds(2.5f);
 
-		pauseMenu.SetActive (true);
+		if(pauseMenu != null)
+			pauseMenu.SetActive (true);
 
 		LoadFreeMode ();
 	}
@@ -415,7 +418,8 @@ public class MenuScript : MonoBehaviour
 		
 		yield return new WaitForSeconds(2.5f);
 		
-		pauseMenu.SetActive (true);
+		if(pauseMenu != null)
+			pauseMenu.SetActive (true);
 		
 		LoadFreeModeDesert ();
 	}

@@ -70,8 +70,9 @@ public class VehicleControlsHUD : MonoBehaviour
 			rightArrow.pixelInset = new Rect (0f, 0f, Screen.width / 7.5f, Screen.width / 7.5f);
 		}
 
-		// A missing key reads as 0, so the steering wheel is the default.
-		handlingMode = PlayerPrefs.GetInt ("HandelingMode");
+		// A missing key reads as 0, so the steering wheel is the default. Without the steering
+		// object the mode stays -1 until Update finds it.
+		handlingMode = steering == null ? -1 : PlayerPrefs.GetInt ("HandelingMode");
 
 		if(handlingMode == 0)
 		{
@@ -102,6 +103,8 @@ public class VehicleControlsHUD : MonoBehaviour
 		{
 			if(handlingMode == -1)
 			{
+				handlingMode = PlayerPrefs.GetInt ("HandelingMode");
+
 				if(handlingMode == 0)
 				{
 					SteeringHaldelingMode();
@@ -191,8 +194,6 @@ public class VehicleControlsHUD : MonoBehaviour
 
 								player.GetComponent<CarControllerV1_8>().reversing = false;
 							}
-
-							direction *= -1;
 						}
 						else
 						{

@@ -186,6 +186,18 @@ public class LevelTests : GameTest
 		Host.Tap (game.mainMenuButton);
 		Host.Run (2.6f);
 		Assert.Equal ("MainMenu", Application.loadedLevelName);
+
+		// A level loaded on its own has no pause menu; its end screen still leaves it.
+		Host.Reset ();
+		Scenes.Register ();
+		Application.LoadLevel ("Level1");
+		Host.Run (2.6f);
+		game = Find<GameController> ();
+		Host.Tap (game.tapToStartScreen);
+		Park ();
+		Host.Tap (game.mainMenuButton);
+		Host.Run (2.6f);
+		Assert.Equal ("MainMenu", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -141,6 +141,15 @@ public class MenuTests : GameTest
 		Assert.Equal ("MainMenu", Application.loadedLevelName);
 		Host.Run (0.2f);
 		Assert.Equal ("Level1", Application.loadedLevelName);
+
+		// A menu loaded on its own has no pause menu; a level picked there still loads.
+		Host.Reset ();
+		Scenes.Register ();
+		Application.LoadLevel ("MainMenu");
+		Host.Run (2.6f);
+		Find<MenuScript> ().SetLevelId (1);
+		Host.Run (2.6f);
+		Assert.Equal ("Level1", Application.loadedLevelName);
 	}
 
 	[Fact]
