@@ -28,9 +28,9 @@ public class BootStrapLevel : MonoBehaviour {
 				pauseMenu.transform.GetChild (2).gameObject.guiTexture.pixelInset = new Rect (0, 0, Screen.width / 3.75f, Screen.height / 5f);
 				pauseMenu.transform.GetChild (3).gameObject.guiTexture.pixelInset = new Rect (0, 0, Screen.width, Screen.height);
 				// Text scales with screen width only: 1920 wide gives font size 96.
-				pauseMenu.transform.GetChild (4).gameObject.guiText.fontSize = (int)(Screen.width / 20);
-				pauseMenu.transform.GetChild (5).gameObject.guiText.fontSize = (int)(Screen.width / 20);
-				pauseMenu.transform.GetChild (6).gameObject.guiText.fontSize = (int)(Screen.width / 20);
+				pauseMenu.transform.GetChild (4).gameObject.guiText.fontSize = Screen.width / 20;
+				pauseMenu.transform.GetChild (5).gameObject.guiText.fontSize = Screen.width / 20;
+				pauseMenu.transform.GetChild (6).gameObject.guiText.fontSize = Screen.width / 20;
 				loadingScreen.guiTexture.pixelInset = new Rect (0, 0, Screen.width, Screen.height);
 				
 				// Only values 0 and 1 are handled; any other stored value leaves both canvases and

@@ -245,7 +245,7 @@ public class VehicleControlsHUD : MonoBehaviour
 		{
 			// motorInput follows the gear: +1 forward, -1 reverse, and 0 while the paddle is
 			// released.
-			player.GetComponent<CarControllerV1_8>().motorInput = direction * 1;
+			player.GetComponent<CarControllerV1_8>().motorInput = direction;
 		}
 		else if(race.GetComponent<ButtonInput>().isActive == false)
 		{
