@@ -12,7 +12,7 @@ public class CarControllerV1_8 : MonoBehaviour {
 
 	public float motorInput;
 	public float steerInput;
-	public bool andHandBrake;
+	public bool handBrake;
 	public bool reversing;
 
 	public float maxMotorTorque = 400;
@@ -25,7 +25,7 @@ public class CarControllerV1_8 : MonoBehaviour {
 		rearRightWheel.motorTorque = motorInput * maxMotorTorque;
 		frontLeftWheel.steerAngle = steerInput * maxSteerAngle;
 		frontRightWheel.steerAngle = steerInput * maxSteerAngle;
-		rearLeftWheel.brakeTorque = andHandBrake ? handBrakeTorque : 0;
-		rearRightWheel.brakeTorque = andHandBrake ? handBrakeTorque : 0;
+		rearLeftWheel.brakeTorque = handBrake ? handBrakeTorque : 0;
+		rearRightWheel.brakeTorque = handBrake ? handBrakeTorque : 0;
 	}
 }

@@ -254,11 +254,11 @@ public class VehicleControlsHUD : MonoBehaviour
 
 		if(brake.GetComponent<ButtonInput>().isActive == true)
 		{
-			player.GetComponent<CarControllerV1_8>().andHandBrake = true;
+			player.GetComponent<CarControllerV1_8>().handBrake = true;
 		}
 		else if(brake.GetComponent<ButtonInput>().isActive == false)
 		{
-			player.GetComponent<CarControllerV1_8>().andHandBrake = false;
+			player.GetComponent<CarControllerV1_8>().handBrake = false;
 		}
 
 		if(handlingMode == 0)
